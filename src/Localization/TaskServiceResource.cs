@@ -1,0 +1,3 @@
+namespace Pelmenia.Dash.TaskService.Localization;
+
+public class TaskServiceResource;
