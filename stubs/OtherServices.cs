@@ -1,5 +1,4 @@
-// Stand-ins for the project and file services, which are other servers: their modules, and a client of the
-// project service, which nothing calls.
+// Stand-ins for the project and file services, which are other servers: their modules and a project client.
 using Volo.Abp.Application.Services;
 using Volo.Abp.DependencyInjection;
 using Volo.Abp.Modularity;

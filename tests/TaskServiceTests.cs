@@ -54,15 +54,18 @@ public class TaskServiceTests : IAsyncLifetime
         var task = await Create(null);
         var subTask = await Create(task);
         var grandchild = await Create(subTask);
+        await Create(null);
         await Create(null, 2);
 
-        var topLevel = Assert.Single((await tasks.GetListAsync(new GetTaskInputDto { TaskListId = 1 })).Items);
+        var page = await tasks.GetListAsync(new GetTaskInputDto { TaskListId = 1, MaxResultCount = 1 });
+        Assert.Equal(2, page.TotalCount);
+        var topLevel = Assert.Single(page.Items);
         Assert.Equal([subTask], topLevel.SubTaskIds);
         Assert.Equal([grandchild], Assert.Single((await tasks.GetSubTasks(task)).Items).SubTaskIds);
     }
 
     [Fact]
-    public async Task ReadingDoesNotGrantChangingAndNoPrincipalGrantsNothing()
+    public async Task PermissionsAreChecked()
     {
         var taskLists = SignInFor<ITaskListAppService>(Read);
         Assert.Empty((await taskLists.GetListAsync(new GetTaskListInputDto())).Items);
