@@ -60,16 +60,16 @@ ITaskAppService
         // A null ParentTaskId marks a top-level task, so any task that has a parent is left out.
         queryable = queryable.Where(task => task.TaskListId == input.TaskListId && task.ParentTaskId == null);
 
-        var querable1 = queryable.Select(task => new { task = task});
+        var taskQuery = queryable.Select(task => new { task = task});
         // Counted before Skip and Take so that TotalCount covers every matching top-level task,
         // not only this page.
-        var totalCount = await AsyncExecuter.CountAsync(querable1);
+        var totalCount = await AsyncExecuter.CountAsync(taskQuery);
    
-        querable1 = querable1.Skip(input.SkipCount).Take(input.MaxResultCount);
+        taskQuery = taskQuery.Skip(input.SkipCount).Take(input.MaxResultCount);
 
-        var query = await AsyncExecuter.ToListAsync(querable1);
+        var results = await AsyncExecuter.ToListAsync(taskQuery);
 
-        var taskDtos = query.Select(x => ObjectMapper.Map<TaskEntry, TaskDto>(x.task)).ToList();
+        var taskDtos = results.Select(x => ObjectMapper.Map<TaskEntry, TaskDto>(x.task)).ToList();
 
         // Runs one repository query per task on the page, so a MaxResultCount of 10 means up to 10
         // extra queries; only direct children are collected, not deeper descendants.
@@ -96,11 +96,11 @@ ITaskAppService
         // returned.
         queryable = queryable.Where(task => task.ParentTaskId == parentTaskId);
 
-        var querable1 = queryable.Select(task => new { task = task });
+        var taskQuery = queryable.Select(task => new { task = task });
 
-        var query = await AsyncExecuter.ToListAsync(querable1);
+        var results = await AsyncExecuter.ToListAsync(taskQuery);
 
-        var taskDtos = query.Select(x => ObjectMapper.Map<TaskEntry, TaskDto>(x.task)).ToList();
+        var taskDtos = results.Select(x => ObjectMapper.Map<TaskEntry, TaskDto>(x.task)).ToList();
 
         for (var i = 0; i < taskDtos.Count; ++i)
         {
